@@ -300,5 +300,12 @@ public class Car : MonoBehaviour
 			GameObject.Find("SEcrash").SendMessage("SeON");
 			GameController.gameMode = 2;
 		}
+		
+		// A taken Box counts a coin and plays its sound, and the run goes on.
+		if(collision.gameObject.name == "Box")
+		{
+			GameObject.Find("GameController").SendMessage("Oinuki");
+			GameObject.Find("SEoinuki").SendMessage("SeON");
+		}
 	}
 }
