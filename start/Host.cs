@@ -202,9 +202,9 @@ public class Host
 			{
 				s.Append(", camera " + (g.camera.enabled ? "on" : "off"));
 			}
-			if(g.GetComponent<Light>() != null)
+			if(g.GetComponent<Light>() is Light l)
 			{
-				s.Append($", light {g.GetComponent<Light>().intensity:0.00}");
+				s.Append($", light {l.intensity:0.00}");
 			}
 			if(g.GetComponent<AudioSource>() is AudioSource a)
 			{

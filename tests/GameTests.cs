@@ -23,6 +23,8 @@ public class GameTests : IDisposable
 	
 	static void Do(params string[] lines) => Array.ForEach(lines, l => Assert.True(Host.Do(l)));
 	
+	const string Sign = "Box \"\" at 32,30.7";
+	
 	static bool Drawn(string text) => GUI.drawn.Any(d => d.Contains(text));
 	
 	static bool Playing(string name) => GameObject.Find(name).GetComponent<AudioSource>().isPlaying;
@@ -66,11 +68,11 @@ public class GameTests : IDisposable
 		Do("hit Box");
 		Assert.True(Drawn("＄: 1") && Playing("SEoinuki"));
 		Do("wait 0.16");
-		Assert.True(Drawn("Box \"\" at 32,30.7"));
+		Assert.True(Drawn(Sign));
 		Do("wait 0.08");
-		Assert.False(Drawn("Box \"\" at 32,30.7"));
+		Assert.False(Drawn(Sign));
 		Do("hit Box");
-		Assert.True(Drawn("Box \"\" at 32,30.7") && Drawn("＄: 2"));
+		Assert.True(Drawn(Sign) && Drawn("＄: 2"));
 		Do("hit back", "wait 2.1");
 		Assert.True(Drawn("get ＄: 2"));
 		Assert.Equal(7, PlayerPrefs.GetInt("RoadRacing_CoinSum"));
