@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -216,7 +215,6 @@ public class Host
 		{
 			s.AppendLine("ad banner " + (AdMobManager.instance.shown ? "shown" : "hidden") + ", ads refreshed " + AdMobManager.instance.ads);
 		}
-		var prefs = File.Exists(PlayerPrefs.file) ? File.ReadAllLines(PlayerPrefs.file) : new string[0];
-		return s.Append("PlayerPrefs: " + string.Join(", ", prefs)).ToString();
+		return s.Append("PlayerPrefs: " + string.Join(", ", PlayerPrefs.Lines())).ToString();
 	}
 }

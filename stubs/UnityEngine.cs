@@ -290,7 +290,7 @@ namespace UnityEngine
 	{
 		static public string file = "PlayerPrefs.txt";
 		
-		static string[] Lines() => File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+		static public string[] Lines() => File.Exists(file) ? File.ReadAllLines(file) : new string[0];
 		
 		static public int GetInt(string key)
 		{
