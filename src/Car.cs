@@ -292,9 +292,9 @@ public class Car : MonoBehaviour
 	
 	public void OnCollisionEnter(Collision collision)
 	{
-		// Only an object named exactly "back" ends the run. Mode 2 leads to saving and the result
-		// screen two seconds later.
-		if(collision.gameObject.name == "back")
+		// Only an object named exactly "back" ends the run, and only while it is under way (mode 0
+		// or 1). Mode 2 leads to saving and the result screen two seconds later.
+		if(collision.gameObject.name == "back" && GameController.gameMode < 2)
 		{
 			Syoutotu = 1;
 			GameObject.Find("SEcrash").SendMessage("SeON");

@@ -170,6 +170,8 @@ public class GameTests : IDisposable
 		Do("wait 0.2");
 		Assert.True(Drawn("Game Over") && Drawn("\"score: 16\"") && Drawn("Your Best : 50"));
 		Assert.Equal(new[] { 50, 40, 30, 16, 10 }, Bests);
+		Do("hit back", "wait 2.1");
+		Assert.Equal(new[] { 50, 40, 30, 16, 10 }, Bests);
 	}
 	
 	[Theory]
