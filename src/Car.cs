@@ -26,9 +26,7 @@ public class Car : MonoBehaviour
 	
 	public void Update()
 	{
-		bool hu = true;
 		var sp = Road.speed;
-		var i  = 0;
 		
 		/**************************** スマートフォン(Android)での入力 ****************************/
 		///<summary>
@@ -42,7 +40,7 @@ public class Car : MonoBehaviour
 			Rb = 0;
 			Ub = 0;
 			
-			for(i = 0; i < Input.touchCount; i++)
+			for(var i = 0; i < Input.touchCount; i++)
 			{
 
 				if(Input.touchCount > 0)
@@ -99,7 +97,7 @@ public class Car : MonoBehaviour
 			{
 				Lb = 1;
 			}
-			else if(Input.GetKey("left") != hu)
+			else
 			{
 				Lb = 0;
 			}
@@ -108,7 +106,7 @@ public class Car : MonoBehaviour
 			{
 				Rb = 1;
 			}
-			else if(Input.GetKey("right") != hu)
+			else
 			{
 				Rb = 0;
 			}
@@ -248,13 +246,11 @@ public class Car : MonoBehaviour
 		{
 			// After a crash the car keeps moving along -z at sp units per second. Syoutotu is only
 			// ever set to 1, so this lasts until the scene reloads.
-			transform.position = new Vector3(transform.position.x, transform.position.y, 
-				transform.position.z) - new Vector3(0, 0, sp) * Time.deltaTime;
+			transform.position = transform.position - new Vector3(0, 0, sp) * Time.deltaTime;
 		}
 		
 		/**************************** 揺れ演出 *********************************/
-		if(new Vector3(transform.position.x, transform.position.y, 0).x >= -2.7f
-			&& new Vector3(transform.position.x, transform.position.y, 0).x <= 2.7f)
+		if(transform.position.x >= -2.7f && transform.position.x <= 2.7f)
 		{
 			// On the road, with x within ±2.7, the height is held at 0.26.
 			transform.position = new Vector3(transform.position.x, 0.26f,
