@@ -259,7 +259,7 @@ public class GameController : MonoBehaviour
 		
 		if(OinukiSign == 1) //Boxオブジェクトを取った時のコイン(＄)看板の演出
 		{
-			GUI.Box(new Rect((int)(sw * 8 / 200), sh * 3.2f / 50, sw / 10, sh / 12), string.Empty, labelStyle12);
+			GUI.Box(new Rect(sw * 8 / 200, sh * 3.2f / 50, sw / 10, sh / 12), string.Empty, labelStyle12);
 		}
 		
 		// The shadow style is drawn first so the main text lands on top of it.
@@ -294,7 +294,7 @@ public class GameController : MonoBehaviour
 			
 			// MENU starts further right and settles at 6.5/12 of the width once timer2 reaches
 			// 0.5.
-			if( GUI.Button(new Rect(sw * 6.5f / 12 + sw * 5.5f / 12 * (0.5f - timer2)/(1), sh*4.9f/8, sw / 6, sh/8), "MENU", labelStyle1))  //メニュー画面へ移行するButton
+			if( GUI.Button(new Rect(sw * 6.5f / 12 + sw * 5.5f / 12 * (0.5f - timer2), sh*4.9f/8, sw / 6, sh/8), "MENU", labelStyle1))  //メニュー画面へ移行するButton
 			{
 				GameObject.Find("SEpush").SendMessage("SeON");
 				
