@@ -52,7 +52,7 @@ public class GameController : MonoBehaviour
 
 	int sw;
 	int sh;
-	float q;
+	float fontScale;
 	
 	public GUIStyle labelStyle1;
 	public GUIStyle labelStyle2;
@@ -84,19 +84,19 @@ public class GameController : MonoBehaviour
 		
 		sw = Screen.width;
 		sh = Screen.height;
-		// Font sizes are set for a 480 pixel tall screen and q scales them. For example, 28 at a
-		// height of 720 gives 42.
-		q  = sh / 480f;
+		// Font sizes are set for a 480 pixel tall screen and fontScale scales them. For example, 28
+		// at a height of 720 gives 42.
+		fontScale = sh / 480f;
 		
-		labelStyle1.fontSize  = (int)( 28 * q);
-		labelStyle3.fontSize  = (int)( 28 * q);
-		labelStyle33.fontSize = (int)( 28 * q);
-		labelStyle4.fontSize  = (int)( 32 * q);
-		labelStyle5.fontSize  = (int)( 48 * q);
-		labelStyle6.fontSize  = (int)( 26 * q);
-		labelStyle7.fontSize  = (int)(111 * q);
-		labelStyle10.fontSize = (int)( 48 * q);
-		labelStyle11.fontSize = (int)( 20 * q);
+		labelStyle1.fontSize  = (int)( 28 * fontScale);
+		labelStyle3.fontSize  = (int)( 28 * fontScale);
+		labelStyle33.fontSize = (int)( 28 * fontScale);
+		labelStyle4.fontSize  = (int)( 32 * fontScale);
+		labelStyle5.fontSize  = (int)( 48 * fontScale);
+		labelStyle6.fontSize  = (int)( 26 * fontScale);
+		labelStyle7.fontSize  = (int)(111 * fontScale);
+		labelStyle10.fontSize = (int)( 48 * fontScale);
+		labelStyle11.fontSize = (int)( 20 * fontScale);
 	}
 	
 	public void Update()
