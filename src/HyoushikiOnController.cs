@@ -2,15 +2,10 @@ using UnityEngine;
 
 public class HyoushikiOnController : MonoBehaviour
 {
-	float t;
-	float a;
+	float distance;
+	float nextDistance = 50;
 	
 	public GameObject HyoushikiPf;
-	
-	public HyoushikiOnController()
-	{
-		a = 50;
-	}
 	
 	public void Start()
 	{
@@ -19,20 +14,19 @@ public class HyoushikiOnController : MonoBehaviour
 	
 	public void Update()
 	{
-		// t builds up distance, not time. A prefab spawns after 50 units, then after every 20 to
-		// 80.
+		// A prefab spawns after 50 units of road, then after every 20 to 80.
 		if(GameController.gameMode != 0)
 		{
-			t += Road.speed * Time.deltaTime;
+			distance += Road.speed * Time.deltaTime;
 		}
 		
-		if(t > a)
+		if(distance > nextDistance)
 		{
 			Instantiate(HyoushikiPf, new Vector3(0, 0, 20), this.transform.rotation);
 			
-			a = Random.Range(20f, 80f);
+			nextDistance = Random.Range(20f, 80f);
 			
-			t = 0;
+			distance = 0;
 		}
 	}
 }
